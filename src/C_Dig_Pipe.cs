@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class C_Dig_Pipe : MonoBehaviour {
+	public static int hitTimes;
+}
