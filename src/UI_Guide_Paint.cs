@@ -62,11 +62,12 @@ public class UI_Guide_Paint : MonoBehaviour {
 	}
 	void Update()
 	{
-		// The overview fades the hand and cancels every pending step, including the poll.
-		if(CameraOverView.cameraState == 0)
+		// The overview cancels every pending step, including the poll, then fades the hand out and
+		// lets the DestoryGm that FadeOut schedules run.
+		if(CameraOverView.cameraState == 0 && !IsInvoking("DestoryGm"))
 		{
-			FadeOut();
 			CancelInvoke();
+			FadeOut();
 		}
 		// After a fade-out, 15 s in this state without the mouse held replays the guide.
 		if(ischeck)

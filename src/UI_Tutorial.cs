@@ -93,7 +93,7 @@ public class UI_Tutorial : MonoBehaviour {
 		handAn.Play("Start");
 	}
 	void PlayEnd(){
-		if(TrailRenderOBJ.activeSelf == false)
+		if(TrailRenderOBJ.activeSelf == true)
 			TrailRenderOBJ.SetActive(false);
 		handAn.Play("End");
 	}
