@@ -82,7 +82,7 @@ public class UI_HandControl : MonoBehaviour {
 			}	
 			
 		}
-		if(CameraOverView.cameraState == 3){
+		if(CameraOverView.cameraState == CameraState.Crane){
 			roofTimecount = roofTimecount + Time.deltaTime;
 			if(Input.GetKey(KeyCode.Mouse0))
 			{

@@ -26,7 +26,7 @@ public class UI_Tutorial : MonoBehaviour {
 	public GameObject TrailRenderOBJ;
 	// Use this for initialization
 	void Start () {
-		if(sceneState == 3)
+		if(sceneState == CameraState.Crane)
 		{
 			// The crane hook is found by name, so it must exist at Start.
 			startPosition.position = GameObject.Find("F02_Crane:Hook").transform.position;
@@ -39,7 +39,7 @@ public class UI_Tutorial : MonoBehaviour {
 			if(handAn.GetCurrentAnimatorStateInfo(0).IsName("Start")){
 				particleKey = true;
 				if(tapParticle != null){
-					if(this.gameObject.name.Contains("tap")||sceneState == 1||sceneState ==3){
+					if(this.gameObject.name.Contains("tap")||sceneState == 1||sceneState ==CameraState.Crane){
 						if(!IsInvoking("PlayTapParticle"))
 							Invoke("PlayTapParticle",0.5f);
 					}
